@@ -1,0 +1,87 @@
+using System;
+using System.IO.Ports;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+using ArduinoCliGUI.Devices;
+using Linq = System.Linq;
+using Process = System.Diagnostics.Process;
+
+namespace ArduinoCliGUI
+{
+    public partial class MainWindow
+    {
+        Process cmdProcess = new Process();
+
+        public MainWindow()
+        {
+            this.InitializeComponent();
+            this.check_selection();
+        }
+
+        private void CompileAndUpload_Click(object sender, RoutedEventArgs e)
+        {
+            BtnRun_Click(sender, e);
+        }
+
+        private void BtnRun_Click(object sender, RoutedEventArgs e)
+        {
+            string exec = "cmd.exe";
+            string port = PortList.SelectedItem as string;
+            // Only names shaped like COM followed by digits get through, because the port text is
+            // spliced unquoted into a shell command line below.
+            if (port == null || !Regex.IsMatch(port, @"^COM\d+$")) return;
+            // /K keeps the console open after the chained commands finish, so the build output
+            // stays readable; && stops the chain at the first failing step.
+            string param = "/K echo Iniciando compilação... && arduino-cli.exe compile --upload --port " + port + " --fqbn esp32:esp32:nodemcu-32s app && echo Finalizado!";
+
+            var cmdStartInfo = new System.Diagnostics.ProcessStartInfo
+            {
+                WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal,
+                FileName = exec,
+                Arguments = param,
+                WorkingDirectory = System.IO.Directory.GetCurrentDirectory(),
+                UseShellExecute = true
+            };
+
+            // The same Process object is reused, so a second click rebinds it to the newer console
+            // and closing the window only reaches that one.
+            cmdProcess.StartInfo = cmdStartInfo;
+            cmdProcess.Start();
+        }
+
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            // Throws if no console was ever started; the exception is swallowed so the window can
+            // still close.
+            try
+            {
+                cmdProcess.CloseMainWindow();
+            }
+            catch (Exception)
+            {
+                // nop
+            }
+        }
+
+        private void check_selection()
+        {
+            // Leaves the button state untouched when nothing is selected, so a vanished selection
+            // does not by itself disable it.
+            if (PortList.SelectedValue == null) return;
+            if (PortList.SelectedValue.ToString().StartsWith("COM"))
+            {
+                CompileAndUpload.IsEnabled = true;
+            }
+            else
+            {
+                CompileAndUpload.IsEnabled = false;
+            }
+        }
+
+        private void PortList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            check_selection();
+        }
+    }
+}
