@@ -61,7 +61,8 @@ namespace ArduinoCliGUI.Devices
             // Captured so that list updates run on the UI thread, since the bound
             // ObservableCollection must only be changed there.
             _taskScheduler = TaskScheduler.FromCurrentSynchronizationContext();
-            ComPorts = new ObservableCollection<string>(SerialPort.GetPortNames().OrderBy(s => s));
+            ComPorts = new ObservableCollection<string>(SerialPort.GetPortNames().OrderBy(s => s)
+                .Where(s => !s.Equals("COM1") && !s.Equals("COM2")));
 
             var query = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent");
             _watcher = new ManagementEventWatcher(query);
@@ -84,8 +85,6 @@ namespace ArduinoCliGUI.Devices
         {
             try
             {
-                // COM1 and COM2 are filtered here but not at startup, so they appear at launch and
-                // drop out after the first device event.
                 var currentPortsInSystem = SerialPort.GetPortNames().OrderBy(s => s)
                     .Where(s => !s.Equals("COM1") && !s.Equals("COM2"));
                 var removeList = new List<string>();
