@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO.Ports;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -11,7 +12,7 @@ namespace ArduinoCliGUI
 {
     public partial class MainWindow
     {
-        Process cmdProcess = new Process();
+        List<Process> cmdProcesses = new List<Process>();
 
         public MainWindow()
         {
@@ -44,23 +45,22 @@ namespace ArduinoCliGUI
                 UseShellExecute = true
             };
 
-            // The same Process object is reused, so a second click rebinds it to the newer console
-            // and closing the window only reaches that one.
-            cmdProcess.StartInfo = cmdStartInfo;
-            cmdProcess.Start();
+            cmdProcesses.Add(Process.Start(cmdStartInfo));
         }
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // Throws if no console was ever started; the exception is swallowed so the window can
-            // still close.
-            try
+            // Throws for a console that has already exited; caught for each so the rest still close.
+            foreach (var cmdProcess in cmdProcesses)
             {
-                cmdProcess.CloseMainWindow();
-            }
-            catch (Exception)
-            {
-                // nop
+                try
+                {
+                    cmdProcess.CloseMainWindow();
+                }
+                catch (Exception)
+                {
+                    // nop
+                }
             }
         }
 
