@@ -66,10 +66,7 @@ namespace ArduinoCliGUI
 
         private void check_selection()
         {
-            // Leaves the button state untouched when nothing is selected, so a vanished selection
-            // does not by itself disable it.
-            if (PortList.SelectedValue == null) return;
-            if (PortList.SelectedValue.ToString().StartsWith("COM"))
+            if (PortList.SelectedValue != null && PortList.SelectedValue.ToString().StartsWith("COM"))
             {
                 CompileAndUpload.IsEnabled = true;
             }
