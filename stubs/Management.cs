@@ -36,6 +36,11 @@ namespace System.Management
             SerialPort.PortsChanged -= OnDeviceChanged;
         }
 
+        public void Dispose()
+        {
+            Stop();
+        }
+
         private void OnDeviceChanged(object sender, EventArgs e)
         {
             EventArrived?.Invoke(this, new EventArrivedEventArgs());

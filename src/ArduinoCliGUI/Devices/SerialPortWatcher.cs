@@ -134,6 +134,7 @@ namespace ArduinoCliGUI.Devices
         public void Dispose()
         {
             _watcher.Stop();
+            _watcher.Dispose();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
