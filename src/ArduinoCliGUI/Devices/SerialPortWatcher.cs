@@ -61,8 +61,7 @@ namespace ArduinoCliGUI.Devices
             // Captured so that list updates run on the UI thread, since the bound
             // ObservableCollection must only be changed there.
             _taskScheduler = TaskScheduler.FromCurrentSynchronizationContext();
-            ComPorts = new ObservableCollection<string>(SerialPort.GetPortNames().OrderBy(s => s)
-                .Where(s => !s.Equals("COM1") && !s.Equals("COM2")));
+            ComPorts = new ObservableCollection<string>(GetListedPorts());
 
             var query = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent");
             _watcher = new ManagementEventWatcher(query);
@@ -79,14 +78,22 @@ namespace ArduinoCliGUI.Devices
         }
 
         /// <summary>
+        /// The system's serial ports, sorted, leaving out COM1 and COM2.
+        /// </summary>
+        private static List<string> GetListedPorts()
+        {
+            return SerialPort.GetPortNames().OrderBy(s => s)
+                .Where(s => !s.Equals("COM1") && !s.Equals("COM2")).ToList();
+        }
+
+        /// <summary>
         /// Add new COM ports added to system. Remove COM ports from list, if they are no longer in the system.
         /// </summary>
         private void CheckForNewPortsAsync()
         {
             try
             {
-                var currentPortsInSystem = SerialPort.GetPortNames().OrderBy(s => s)
-                    .Where(s => !s.Equals("COM1") && !s.Equals("COM2"));
+                var currentPortsInSystem = GetListedPorts();
                 var removeList = new List<string>();
                 var addList = new List<string>();
 
