@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO.Ports;
+using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using ArduinoCliGUI.Devices;
-using Linq = System.Linq;
-using Process = System.Diagnostics.Process;
 
 namespace ArduinoCliGUI
 {
@@ -36,9 +34,9 @@ namespace ArduinoCliGUI
             // stays readable; && stops the chain at the first failing step.
             string param = "/K echo Iniciando compilação... && arduino-cli.exe compile --upload --port " + port + " --fqbn esp32:esp32:nodemcu-32s app && echo Finalizado!";
 
-            var cmdStartInfo = new System.Diagnostics.ProcessStartInfo
+            var cmdStartInfo = new ProcessStartInfo
             {
-                WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal,
+                WindowStyle = ProcessWindowStyle.Normal,
                 FileName = exec,
                 Arguments = param,
                 WorkingDirectory = System.IO.Directory.GetCurrentDirectory(),
