@@ -131,9 +131,8 @@ namespace ArduinoCliGUI.Devices
                         ComPorts.Move(oldIndex, i);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-
                 // nop
             }
         }
